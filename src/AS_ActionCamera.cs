@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class AS_ActionCamera : MonoBehaviour {
+	public static float initialFixedTimeStep;
+}

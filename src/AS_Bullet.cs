@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class AS_Bullet : MonoBehaviour {
+	public static bool isFiringStartInLevel4;
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class LevelControlScript : MonoBehaviour {
+	public static int levelNumber;
+}

@@ -135,7 +135,9 @@ public static class Program
 		manager.nLRetryBtn = Button("nLRetryBtn", -120, -150, manager.levelComp);
 		manager.runningBulletsound = Make("runningBulletsound");
 		Make("UnityAds").AddComponent<UnityAds>();
-		Make("doDestroy").tag = "doDestroy";
+		GameObject level = Make("doDestroy");
+		level.tag = "doDestroy";
+		Make("Level props", 0, 0, 0, level);
 
 		GameObject enemy = Make("Enemy", -300, 0, 200);
 		enemy.AddComponent<EnemyWalkingAndDisappear>().path = Path("Enemy", -300, 200, 0, 300, 300, 200);

@@ -372,7 +372,8 @@ public class GameManeger : MonoBehaviour
 		if (LevelControlScript.levelNumber < totalMapLevel) {
 			DeleteAll ();
 			LevelControlScript.levelNumber = currentLevel + 1;
-			PlayerPrefs.SetInt ("USER_TOTAL_LEVEL", LevelControlScript.levelNumber);
+			if (PlayerPrefs.GetInt ("USER_TOTAL_LEVEL") < LevelControlScript.levelNumber)
+				PlayerPrefs.SetInt ("USER_TOTAL_LEVEL", LevelControlScript.levelNumber);
 		} else {
 			DeleteAll ();
 		}
@@ -396,7 +397,7 @@ public class GameManeger : MonoBehaviour
 	public void DeleteAll ()
 	{
 		foreach (GameObject go in FindObjectsOfType(typeof(GameObject))) {
-			if(go.tag == "doDestroy"){
+			if(go != null && go.tag == "doDestroy"){
 				AS_ActionCamera.initialFixedTimeStep =  1f;
 				DestroyImmediate(go);
 				Destroy(go);

@@ -21,7 +21,7 @@ public class Level4CommanderRunning : MonoBehaviour {
 			CopyTransform(gameObject.transform, StaticVariables.lastTransformPosition.transform);
 		}
 		
-		if(gameObject != null )
+		else if(gameObject != null )
 		{
 			gameObject.animation.CrossFade("Running");
 			

@@ -106,7 +106,7 @@ public class JobTests
 		Assert.Contains("ad: banners destroyed", output);
 		Assert.Contains("scene MainMenu", output);
 		Assert.Equal(1, Time.timeScale);
-		Assert.False(Shown("doDestroy"));
+		Assert.False(Shown("doDestroy") || Shown("Level props"));
 
 		Run("level 1", "send GameManager pauseFPSInPutController");
 		float x = At("Enemy").position.x;
@@ -130,6 +130,9 @@ public class JobTests
 		Assert.Contains("sound levelCompSound", output);
 		Assert.Contains("ad: video", output);
 		Assert.Contains("scene MapSelection", Run("click nLnextLevelBtn"));
+		Assert.Equal(3, PlayerPrefs.GetInt("USER_TOTAL_LEVEL"));
+		// an earlier level played again keeps the progress
+		Run("level 1", "set Hit_Body.enemyHitCount 1", "wait 4", "click nLnextLevelBtn");
 		Assert.Equal(3, PlayerPrefs.GetInt("USER_TOTAL_LEVEL"));
 	}
 
@@ -204,6 +207,8 @@ public class JobTests
 
 		Run("level 1", "set Hit_Body.shouldRun false", "wait 1");
 		Assert.Equal(At("EnemyHideout").position, At("Enemy").position);
+		Run("set Hit_Body.enemyHitCount 1", "wait 1");
+		Assert.Equal(At("EnemyHideout").position, At("Commander").position);
 
 		// a flash at the Nosel every 11 frames, seven to a burst, then a pause of 61 frames
 		Run("level 1", "set AS_Bullet.isFiringStartInLevel4 true");

@@ -6,12 +6,15 @@ using System.Linq;
 
 namespace UnityEngine
 {
+#pragma warning disable CS0660, CS0661 // == counts a destroyed object as null; Equals stays by reference
 	public class Object
 	{
 		public string name;
 		internal bool destroyed;
 
 		public static implicit operator bool(Object obj) => (object)obj != null && !obj.destroyed;
+		public static bool operator ==(Object a, Object b) => a ? (object)a == b : !b;
+		public static bool operator !=(Object a, Object b) => !(a == b);
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
@@ -33,6 +36,7 @@ namespace UnityEngine
 		{
 			if (obj is GameObject go)
 			{
+				foreach (var child in Engine.objects.Where(o => (object)o.transform.parent == go.transform).ToList()) Destroy(child);
 				Engine.objects.Remove(go);
 				foreach (var component in go.components) component.destroyed = true;
 			}
@@ -50,7 +54,8 @@ namespace UnityEngine
 
 	public class GameObject : Object
 	{
-		public string tag = "Untagged";
+		string tagName = "Untagged";
+		public string tag { get => this ? tagName : throw new InvalidOperationException(name + " has been destroyed"); set => tagName = value; }
 		public bool activeSelf { get; private set; } = true;
 		internal List<Component> components = new List<Component>();
 

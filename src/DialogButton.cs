@@ -54,7 +54,7 @@ public event Action<GameObject> TouchDown_Click_Event;
 		}
 		px = gameObject.transform.localScale.x;
 		py = gameObject.transform.localScale.y;
-		render = (SpriteRenderer)gameObject.GetComponent<SpriteRenderer>().renderer;				
+		render = gameObject.GetComponent<SpriteRenderer>();				
 	}
 	// for delay in activation of button
 	public void SetActive(bool s)

@@ -93,7 +93,6 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
-		public Renderer renderer => GetComponent<Renderer>();
 		public AudioSource audio => GetComponent<AudioSource>();
 		public Animation animation => GetComponent<Animation>();
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
@@ -145,9 +144,7 @@ namespace UnityEngine
 		public Vector3 size = new Vector3(1, 1, 1);
 	}
 
-	public class Renderer : Component { }
-
-	public class SpriteRenderer : Renderer
+	public class SpriteRenderer : Component
 	{
 		public Sprite sprite;
 	}

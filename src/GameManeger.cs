@@ -61,8 +61,6 @@ public class GameManeger : MonoBehaviour
 	{				
 		totalMapLevel = PlayerPrefs.GetInt ("TOTAL_MAP_LEVEL");
 
-		GameObject btnHome=GameObject.Find("home-btn");
-		
 		pauseButtn.GetComponent<DialogButton> ().TouchDown_Click_Event += showPauseDialog;
 		pauseResumeButton.GetComponent<DialogButton> ().TouchDown_Click_Event += resumeGame;
 		pauseHomeButton.GetComponent<DialogButton> ().TouchDown_Click_Event += homeScreen;

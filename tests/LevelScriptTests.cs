@@ -7,7 +7,7 @@ using Xunit;
 // the engine's scene is static state
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class LevelScriptTests
 {
 	// runs the commands through the example as its main does, and gives back what it printed
 	static string Run(params string[] commands)
